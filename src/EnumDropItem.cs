@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EnumDropItem : MonoBehaviour
+{
+    public enum TypeDropItem
+    {
+        PotionHealth,
+        PotionEnergy
+
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIGold : MonoBehaviour 
+{
+	public Text textGold;
+
+	public void ChageTextGold(int gold)
+	{
+		textGold.text = "" + gold;
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+
+public static class Utility
+{
+    public static T[] ShuffleArray<T> (T[] array, int seed)
+    {
+        for (int i = 0;i < array.Length;i ++)
+        {
+            T tempValue = array[i];
+            int randomIndex = Random.Range(i,array.Length);
+            array[i] = array[randomIndex];
+            array[randomIndex ]= tempValue;
+        }
+
+        System.Random prng = new System.Random(seed);
+
+        for (int i =0; i < array.Length-1; i++)
+        {
+            int randomIndex = prng.Next(i, array.Length);
+
+            T tempValue = array[randomIndex];
+            array[randomIndex] = array [i];
+            array[i] = tempValue;
+        }
+        return array;
+    }
+ 
+}
