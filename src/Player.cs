@@ -20,6 +20,16 @@ public class Player : Characters
     [SerializeField]
     private bool lookRight = true;
 
+    public RuntimeAnimatorController[] skins;
+
+    private void Start()
+    {
+        PlayerSelected playerSelected = FindObjectOfType<PlayerSelected>();
+        if (playerSelected != null)
+        {
+            anim.runtimeAnimatorController = skins[(int)playerSelected.GetSkin()];
+        }
+    }
 
 
     private void OnEnable()

@@ -21,7 +21,7 @@ public class PlayerInfoManager : Singleton<PlayerInfoManager>
 
     public bool IsEnoughGold()
     {
-        return true;
+        return currentGold >= CalculateGold();
     }
 
     public void AddGold(int amount)
@@ -33,7 +33,7 @@ public class PlayerInfoManager : Singleton<PlayerInfoManager>
     {
         if (IsEnoughGold())
         {
-            currentGold += CalculateGold();
+            currentGold -= CalculateGold();
             goldUI.ChageTextGold(currentGold);
             return true;
         }
