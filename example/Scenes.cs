@@ -87,8 +87,9 @@ public static class Scenes
         GameObject panel = Button(name, parent, select);
         panel.GetComponent<Image>().sprite = Sprite(locked ? "locked" : "unlocked");
         panel.GetComponent<Button>().enabled = !locked;
-        UI(name + "Icon", panel, typeof(Image)).GetComponent<Image>().sprite = Sprite(name);
-        panel.transform.GetChild(0).GetComponent<Image>().enabled = !locked;
+        Image icon = UI(name + "Icon", panel, typeof(Image)).GetComponent<Image>();
+        icon.sprite = Sprite(name);
+        icon.enabled = !locked;
         Label(name + "Lock", panel, "locked").enabled = locked;
         return Rect(panel);
     }
