@@ -20,8 +20,8 @@ public class AudioSettings : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        valueSound = PlayerPrefs.GetInt(SOUND);
-        valueMusic = PlayerPrefs.GetInt(MUSIC);
+        valueSound = PlayerPrefs.GetInt(SOUND, 1);
+        valueMusic = PlayerPrefs.GetInt(MUSIC, 1);
         SetVolumenMixerSound();
         SetVolumenMixerMusic();
     }
@@ -52,8 +52,8 @@ public class AudioSettings : MonoBehaviour
 
     public void DiscardChanges()
     {
-        valueSound = PlayerPrefs.GetInt(SOUND);
-        valueMusic = PlayerPrefs.GetInt(MUSIC);
+        valueSound = PlayerPrefs.GetInt(SOUND, 1);
+        valueMusic = PlayerPrefs.GetInt(MUSIC, 1);
         SetVolumenMixerMusic();
         SetVolumenMixerSound();
     }

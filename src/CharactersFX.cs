@@ -46,6 +46,7 @@ public class CharactersFX : MonoBehaviour
 
     public void PlayDead()
     {
+        GetAudioSource();
         audioSource.clip = deadSound;
         audioSource.Play();
     }

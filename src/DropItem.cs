@@ -35,13 +35,13 @@ public class DropItem : MonoBehaviour
     private bool DropPotionHealth()
     {
         int variableRandom = UnityEngine.Random.Range(0, 100);
-        return variableRandom <= rangeItemPotionHealth ? true : false;
+        return variableRandom < rangeItemPotionHealth ? true : false;
     }
 
     private bool DropPotionEnergy()
     {
         int variableRandom = UnityEngine.Random.Range(0, 100);
-        return variableRandom <= rangeItemPotionEnergy ? true : false;
+        return variableRandom < rangeItemPotionEnergy ? true : false;
     }
 
     private void AddItem(EnumDropItem.TypeDropItem dropItem)

@@ -17,6 +17,7 @@ public class HandlerTileSelected : Singleton<HandlerTileSelected>
         }
         tileInstantiate.gameObject.SetActive(true);
         tileInstantiate.transform.position = _position;
+        StopCoroutine("DisableTile");
         StartCoroutine("DisableTile");
     }
 

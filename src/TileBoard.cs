@@ -9,7 +9,6 @@ public class TileBoard : MonoBehaviour
     public int width = 6;
     public int height = 6;
     public int enemyCount = 3;
-    public int seed;
 
     public GameObject prefabEnemy;
     public GameObject prefabExit;
@@ -68,7 +67,7 @@ public class TileBoard : MonoBehaviour
         exit = Instantiate(prefabExit, new Vector2(roomWidth - 1, roomHeight - 1), Quaternion.identity);
         FindObjectOfType<Player>().ResetPosition();
 
-        Vector2[] enemyTiles = Utility.ShuffleArray(freeTiles.ToArray(), seed);
+        Vector2[] enemyTiles = Utility.ShuffleArray(freeTiles.ToArray(), Random.Range(0, int.MaxValue));
         for (int i = 0; i < enemyCount && i < enemyTiles.Length; i++)
         {
             Enemy enemy = Instantiate(prefabEnemy, enemyTiles[i], Quaternion.identity).GetComponent<Enemy>();

@@ -5,15 +5,15 @@ public static class Utility
 {
     public static T[] ShuffleArray<T> (T[] array, int seed)
     {
+        System.Random prng = new System.Random(seed);
+
         for (int i = 0;i < array.Length;i ++)
         {
             T tempValue = array[i];
-            int randomIndex = Random.Range(i,array.Length);
+            int randomIndex = prng.Next(i,array.Length);
             array[i] = array[randomIndex];
             array[randomIndex ]= tempValue;
         }
-
-        System.Random prng = new System.Random(seed);
 
         for (int i =0; i < array.Length-1; i++)
         {

@@ -162,6 +162,7 @@ public class GameTests : SceneTest
         }
         Assert.Equal(new Vector3(10, 10, 0), GameObject.FindGameObjectWithTag("PathExit").transform.position);
         Assert.All(Object.FindObjectsOfType<Enemy>(), e => Assert.Equal(100, e.stats.maxLife));
+        Assert.Equal(Utility.ShuffleArray(Enumerable.Range(0, 20).ToArray(), 3), Utility.ShuffleArray(Enumerable.Range(0, 20).ToArray(), 3));
     }
 
     [Fact]

@@ -31,29 +31,34 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void SoundAndMusicToggleTheMixerSaveKeepsThemAndDiscardRestoresThem()
+    public void SoundAndMusicStartOnThenToggleTheMixerSaveKeepsThemAndDiscardRestoresThem()
     {
         Load(0);
         var mixer = Object.FindObjectOfType<AudioSettings>().mixer;
         Engine.Press("Options");
-        Engine.Press("Sound");
         mixer.GetFloat("MixerSound", out float sound);
+        mixer.GetFloat("MixerMusic", out float music);
         Assert.Equal(0, sound);
+        Assert.Equal(0, music);
         Assert.Equal("on", Find<Image>("SoundIcon").sprite.name);
+        Engine.Press("Sound");
+        mixer.GetFloat("MixerSound", out sound);
+        Assert.Equal(-80, sound);
+        Assert.Equal("off", Find<Image>("SoundIcon").sprite.name);
         Engine.Press("Save");
-        Assert.Equal(1, PlayerPrefs.GetInt("SOUND"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SOUND"));
 
         Engine.Press("Options");
         Engine.Press("Music");
-        mixer.GetFloat("MixerMusic", out float music);
-        Assert.Equal(0, music);
+        mixer.GetFloat("MixerMusic", out music);
+        Assert.Equal(-80, music);
         Engine.Press("Discard");
         mixer.GetFloat("MixerMusic", out music);
         mixer.GetFloat("MixerSound", out sound);
-        Assert.Equal(-80, music);
-        Assert.Equal(0, sound);
+        Assert.Equal(0, music);
+        Assert.Equal(-80, sound);
         Engine.Press("Options");
-        Assert.Equal("off", Find<Image>("MusicIcon").sprite.name);
+        Assert.Equal("on", Find<Image>("MusicIcon").sprite.name);
     }
 
     [Fact]

@@ -24,9 +24,9 @@ namespace UnityEngine
             return values;
         }
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            return Load().TryGetValue(key, out string value) && int.TryParse(value, out int result) ? result : 0;
+            return Load().TryGetValue(key, out string value) && int.TryParse(value, out int result) ? result : defaultValue;
         }
 
         public static void SetInt(string key, int value)
