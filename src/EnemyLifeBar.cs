@@ -23,7 +23,7 @@ public class EnemyLifeBar : MonoBehaviour
         textLifeBar.text = currentLife + " / " + maxLife;
         // Fill is the life fraction, so 30 of 120 gives 0.25, and the bar hides once life reaches
         // zero or less.
-        fillLifeBar.fillAmount = (float)currentLife / (float)maxLife;
+        fillLifeBar.fillAmount = currentLife / maxLife;
         if (currentLife <= 0)
         {
             container.gameObject.SetActive(false);

@@ -13,7 +13,7 @@ public class HandlerTileSelected : Singleton<HandlerTileSelected>
     {
         if (tileInstantiate == null)
         {
-            tileInstantiate = Instantiate(prefabTileSelected, _position, Quaternion.identity) as GameObject;
+            tileInstantiate = Instantiate(prefabTileSelected, _position, Quaternion.identity);
         }
         tileInstantiate.gameObject.SetActive(true);
         tileInstantiate.transform.position = _position;

@@ -18,7 +18,7 @@ public class PlayerEnergyBar : MonoBehaviour
 	private void UpdateEnergyPlayer(float maxEnergy, float currentEnergy)
 	{
 		textEnergyBar.text = currentEnergy + " / " + maxEnergy;
-		fillEnergyBar.fillAmount = (float)currentEnergy / (float)maxEnergy;
+		fillEnergyBar.fillAmount = currentEnergy / maxEnergy;
 	}
 
 	private void OnDisable()

@@ -17,7 +17,7 @@ public class PlayerLifeBar : MonoBehaviour
 	private void UpdateUIPlayer(float maxLife, float currentLife)
 	{
 		textLifeBar.text = currentLife + " / " + maxLife;
-		fillLifeBar.fillAmount = (float)currentLife / (float)maxLife;
+		fillLifeBar.fillAmount = currentLife / maxLife;
 	}
 	
 	private void OnDisable()
