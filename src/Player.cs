@@ -213,10 +213,10 @@ public class Player : Characters
     {
         Singleton<PlayLevelManager>.Instance.FinishCombat();
         anim.SetTrigger("dying");
-        StartCoroutine(WaitTing());
+        StartCoroutine(Waiting());
     }
 
-    IEnumerator WaitTing()
+    IEnumerator Waiting()
     {
         yield return new WaitForSeconds(0.8f);
         FindObjectOfType<PanelGameOver>().OpenPanel();

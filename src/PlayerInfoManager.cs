@@ -16,7 +16,7 @@ public class PlayerInfoManager : Singleton<PlayerInfoManager>
     // Start is called before the first frame update
     void Start()
     {
-        goldUI.ChageTextGold(currentGold);
+        goldUI.ChangeTextGold(currentGold);
     }
 
     public bool IsEnoughGold()
@@ -27,14 +27,14 @@ public class PlayerInfoManager : Singleton<PlayerInfoManager>
     public void AddGold(int amount)
     {
         currentGold += amount;
-        goldUI.ChageTextGold(currentGold);
+        goldUI.ChangeTextGold(currentGold);
     }
     bool RemoveGold()
     {
         if (IsEnoughGold())
         {
             currentGold -= CalculateGold();
-            goldUI.ChageTextGold(currentGold);
+            goldUI.ChangeTextGold(currentGold);
             return true;
         }
         else

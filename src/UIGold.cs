@@ -5,7 +5,7 @@ public class UIGold : MonoBehaviour
 {
 	public Text textGold;
 
-	public void ChageTextGold(int gold)
+	public void ChangeTextGold(int gold)
 	{
 		textGold.text = "" + gold;
 	}

@@ -61,7 +61,7 @@ public class UIPlayerAttributes : MonoBehaviour
 
 	public void ReloadStatusButton()
 	{
-		ChanteStateButtons (goldManager.IsEnoughGold ());
+		ChangeStateButtons (goldManager.IsEnoughGold ());
 	}
 
 	private void OnEnable()
@@ -82,7 +82,7 @@ public class UIPlayerAttributes : MonoBehaviour
 		currentLevel.text = goldManager.GetCurrentPlayerLevel ().ToString ();
 		currentLevelButton.text = goldManager.GetCurrentPlayerLevel ().ToString ();
 
-		ChanteStateButtons (goldManager.IsEnoughGold ());
+		ChangeStateButtons (goldManager.IsEnoughGold ());
 
 		UpdateStats (playerStats.GetStats ());
 	}
@@ -112,7 +112,7 @@ public class UIPlayerAttributes : MonoBehaviour
 
 	}
 
-	private void ChanteStateButtons (bool _interactable)
+	private void ChangeStateButtons (bool _interactable)
 	{
 		for (int i = 0; i < buttons.Length; i++) 
 		{
@@ -131,7 +131,7 @@ public class UIPlayerAttributes : MonoBehaviour
 	private void UploadLevel()
 	{
 		goldManager.UploadLevel ();
-		ChanteStateButtons (goldManager.IsEnoughGold ());
+		ChangeStateButtons (goldManager.IsEnoughGold ());
 
 		goldForLevelUp.text = goldManager.CalculateGold ().ToString ();
 		currentLevel.text = goldManager.GetCurrentPlayerLevel ().ToString ();
